@@ -1065,7 +1065,7 @@ public class InGameGUI : MonoBehaviour
 	{
 		if(Application.loadedLevel != 21)
 		{
-			if(Preload.adNetworkToUse == Preload.AD_NETWORK.GOOGLE_ADS)
+			if(Preload.adNetworkToUse == Preload.AD_NETWORK_TO_USE.ADMOB)
 			{
 				NGoogleADS.destroyADS = true;
 			} 

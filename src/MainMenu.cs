@@ -93,6 +93,7 @@ public class MainMenu : MonoBehaviour {
         }
 
         StartCoroutine(UpdateGifTizIcon());
+        StartCoroutine(ConfigRecheck());
     }
 
     public static string BLOOM_FIXED;
@@ -356,7 +357,7 @@ public class MainMenu : MonoBehaviour {
         if (Player.state != Player.STATE.SCOUT)
         {
             Player.state = Player.STATE.PLAY;
-            if (LevelLogic.difficulty != LevelLogic.Difficulty.EASY)
+            if (LevelLogic.difficulty != LevelLogic.DIFFICULTY.EASY)
                 Player.playerRigidbody.useGravity = true;
         }
 

@@ -1,0 +1,64 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts a fresh launch: the game's static fields back at their first values, an empty
+/// world and its own prefs file.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	protected readonly string prefsPath = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
+
+	protected GameTest()
+	{
+		ResetStatics();
+		Host.Reset(prefsPath);
+	}
+
+	public void Dispose()
+	{
+		Host.Reset();
+		File.Delete(prefsPath);
+	}
+
+	static void ResetStatics()
+	{
+		foreach (Type type in typeof(Player).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
+		{
+			foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+			type.TypeInitializer?.Invoke(null, null);
+		}
+	}
+
+	/// <summary>A launch after this one: the world is emptied and prefs are read back from the file.</summary>
+	protected void Relaunch()
+	{
+		ResetStatics();
+		Host.Reset(prefsPath);
+	}
+
+	/// <summary>An object at a "a/b/c" path, made with any parts that are missing.</summary>
+	protected static GameObject Make(string path, Transform under = null)
+	{
+		Transform current = under;
+		foreach (string part in path.Split('/'))
+		{
+			Transform next = current == null ? GameObject.Find(part)?.transform : current.Find(part);
+			if (next == null)
+			{
+				next = new GameObject(part).transform;
+				next.parent = current;
+			}
+			current = next;
+		}
+		return current.gameObject;
+	}
+}
