@@ -28,19 +28,21 @@ public abstract class GameTest : IDisposable
 		File.Delete(prefsPath);
 	}
 
-	static void ResetStatics()
+	/// <summary>Every static of the game back to its initial value: cleared, then its static initializer run again.</summary>
+	static unsafe void ResetStatics()
 	{
 		foreach (Type type in typeof(Player).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
 		{
 			foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-			type.TypeInitializer?.Invoke(null, null);
+			if (type.TypeInitializer != null) ((delegate*<void>)type.TypeInitializer.MethodHandle.GetFunctionPointer())();
 		}
 	}
 
-	/// <summary>A launch after this one: the world is emptied and prefs are read back from the file.</summary>
+	/// <summary>A launch after this one: prefs are saved as on quit, the world is emptied and prefs are read back.</summary>
 	protected void Relaunch()
 	{
+		PlayerPrefs.Save();
 		ResetStatics();
 		Host.Reset(prefsPath);
 	}

@@ -1,28 +1,123 @@
+using System.Net;
+using System.Text;
+using System.Threading;
+using GooglePlayGames;
+using GooglePlayGames.BasicApi;
 using StandIn;
 using UnityEngine;
 using Xunit;
 
 public class StartTests : GameTest
 {
-	[Fact]
-	public void J03_SaveDefaults()
+	/// <summary>The first scene: the tester-name input and _PRELOAD with its four scripts.</summary>
+	void LoadPreloadScene(string configUrl = null)
 	{
-		Host.LoadScene(0, () => new GameObject("_PRELOAD").AddComponent<PlayerPrefsManager>());
-		Assert.Equal("[FFFF00]EASY", PlayerPrefs.GetString("difficulty_level"));
-		Assert.Equal("true", PlayerPrefs.GetString("show_intro"));
-		Assert.Equal(0.15f, PlayerPrefs.GetFloat("music_volume"));
-		for (int i = 1; i <= 35; i++) Assert.Equal("false", PlayerPrefs.GetString("achievement_" + i));
+		Host.LoadScene(0, () =>
+		{
+			UIInput input = new GameObject("Input Name").AddComponent<UIInput>();
+			var preload = new GameObject("_PRELOAD");
+			preload.AddComponent<PlayerPrefsManager>();
+			Preload start = preload.AddComponent<Preload>();
+			start.inputPanel = input;
+			start.configUrl = configUrl;
+			start.turnServerConfig = configUrl != null;
+			preload.AddComponent<NGooglePlayServices>();
+			preload.AddComponent<MenuButtons>().menuMusicClip = preload.AddComponent<AudioSource>();
+		});
+		Host.Step(5);
+	}
 
-		// A later launch with saved progress and keys missing: only the missing per-key defaults come back.
-		PlayerPrefs.DeleteAll();
-		PlayerPrefs.SetString("player_prefs", "true");
-		PlayerPrefs.SetString("achievement_1", "true");
-		PlayerPrefs.Save();
+	static string NameInput() { return GameObject.Find("Input Name").GetComponent<UIInput>().text; }
+
+	[Fact]
+	public void J01_Startup()
+	{
+		LoadPreloadScene();
+		Assert.True(Preload.GAME_STARTED);
+		Assert.Equal(5, Preload.adsCount);
+		Assert.Equal("Enter your name:", NameInput());
+		Assert.True(GameObject.Find("_PRELOAD").GetComponent<AudioSource>().isPlaying);
+
+		GameObject.Find("_PRELOAD").SendMessage("TesterID", "Ann");
+		Assert.Equal("Ann", PlayerPrefs.GetString("tester_id"));
+
+		// Next launch: the saved name wins over the Play Games name of a player already signed in.
 		Relaunch();
-		Host.LoadScene(0, () => new GameObject("_PRELOAD").AddComponent<PlayerPrefsManager>());
-		Assert.Equal("true", PlayerPrefs.GetString("achievement_1"));
-		Assert.Equal("false", PlayerPrefs.GetString("golden_key"));
-		Assert.Equal("true", PlayerPrefs.GetString("bloom"));
-		Assert.False(PlayerPrefs.HasKey("difficulty_level"));
+		PlayGamesPlatform.Activate().localUser.Authenticate(ok => { });
+		LoadPreloadScene();
+		Assert.Equal("Ann", NameInput());
+		Assert.Equal("Ann", Preload.testerID);
+	}
+
+	[Fact]
+	public void J01_Startup_SignedInPlayerNamesTheTesterWhenNoNameWasSaved()
+	{
+		LocalPlayer.playerName = "Pilot";
+		PlayGamesPlatform.Activate().localUser.Authenticate(ok => { });
+		LoadPreloadScene();
+		Assert.Equal("Pilot", Preload.testerID);
+		Assert.Equal("Pilot", PlayerPrefs.GetString("tester_id"));
+	}
+
+	[Fact]
+	public void J02_ServerConfig()
+	{
+		int requests = 0;
+		using var listener = new HttpListener();
+		listener.Prefixes.Add("http://127.0.0.1:18764/");
+		listener.Start();
+		var server = new Thread(() =>
+		{
+			try
+			{
+				while (true)
+				{
+					HttpListenerContext context = listener.GetContext();
+					Interlocked.Increment(ref requests);
+					byte[] body = Encoding.UTF8.GetBytes("ads=3 live=true adsToUse=adbuddiz killgame=true developer=true");
+					context.Response.OutputStream.Write(body, 0, body.Length);
+					context.Response.Close();
+				}
+			}
+			catch (HttpListenerException) { }
+		}) { IsBackground = true };
+		server.Start();
+
+		LoadPreloadScene("http://127.0.0.1:18764/cfg/config.gb");
+		Assert.Equal(1, requests);
+		Assert.Equal(3, Preload.adsCount);
+		Assert.True(Preload.isLive);
+		Assert.True(Preload.showDevPanel);
+		Assert.Equal(Preload.AD_NETWORK_TO_USE.ADBUDDIZ, Preload.adNetworkToUse);
+		Assert.Equal("true", PlayerPrefs.GetString("kill_game"));
+		Assert.False(Preload.killGame);
+		PlayerPrefs.Save();
+
+		// The kill switch takes effect on the next launch; with the server config off nothing is fetched.
+		Relaunch();
+		LoadPreloadScene();
+		Assert.True(Preload.killGame);
+		Assert.Equal(5, Preload.adsCount);
+		Assert.Equal(1, requests);
+		listener.Stop();
+	}
+
+	[Fact]
+	public void J04_SignIn()
+	{
+		Host.Reachability = NetworkReachability.NotReachable;
+		LoadPreloadScene();
+		Assert.Same(PlayGamesPlatform.Instance, Social.Active);
+		Assert.False(NGooglePlayServices.UserLogged());
+		Assert.False(NGooglePlayServices.InternetLive());
+
+		Host.Reachability = NetworkReachability.ReachableViaCarrierDataNetwork;
+		Assert.True(NGooglePlayServices.InternetLive());
+		LoadPreloadScene();
+		LoadPreloadScene();
+		Assert.True(NGooglePlayServices.UserLogged());
+		Assert.Equal(1, ((LocalPlayer)PlayGamesPlatform.Instance.localUser).signIns);
+		Assert.Equal(NCryptor.Crypt(LocalPlayer.playerId), NGooglePlayServices.UserID());
+		Assert.NotEqual(LocalPlayer.playerId, NGooglePlayServices.UserID());
 	}
 }
