@@ -46,21 +46,4 @@ public abstract class GameTest : IDisposable
 		ResetStatics();
 		Host.Reset(prefsPath);
 	}
-
-	/// <summary>An object at a "a/b/c" path, made with any parts that are missing.</summary>
-	protected static GameObject Make(string path, Transform under = null)
-	{
-		Transform current = under;
-		foreach (string part in path.Split('/'))
-		{
-			Transform next = current == null ? GameObject.Find(part)?.transform : current.Find(part);
-			if (next == null)
-			{
-				next = new GameObject(part).transform;
-				next.parent = current;
-			}
-			current = next;
-		}
-		return current.gameObject;
-	}
 }

@@ -9,21 +9,9 @@ using Xunit;
 
 public class StartTests : GameTest
 {
-	/// <summary>The first scene: the tester-name input and _PRELOAD with its four scripts.</summary>
 	void LoadPreloadScene(string configUrl = null)
 	{
-		Host.LoadScene(0, () =>
-		{
-			UIInput input = new GameObject("Input Name").AddComponent<UIInput>();
-			var preload = new GameObject("_PRELOAD");
-			preload.AddComponent<PlayerPrefsManager>();
-			Preload start = preload.AddComponent<Preload>();
-			start.inputPanel = input;
-			start.configUrl = configUrl;
-			start.turnServerConfig = configUrl != null;
-			preload.AddComponent<NGooglePlayServices>();
-			preload.AddComponent<MenuButtons>().menuMusicClip = preload.AddComponent<AudioSource>();
-		});
+		Host.LoadScene(0, () => Scenes.Preload(configUrl));
 		Host.Step(5);
 	}
 
