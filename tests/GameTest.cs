@@ -22,10 +22,13 @@ public abstract class GameTest : IDisposable
 		Host.Reset(prefsPath);
 	}
 
+	/// <summary>A script that threw during the test fails it, as an error in Unity's console would show.</summary>
 	public void Dispose()
 	{
+		string[] errors = Host.Errors.ToArray();
 		Host.Reset();
 		File.Delete(prefsPath);
+		Assert.Empty(errors);
 	}
 
 	/// <summary>Every static of the game back to its initial value: cleared, then its static initializer run again.</summary>
