@@ -58,7 +58,7 @@ public class InGameGUI : MonoBehaviour
 	[HideInInspector]
 	public Transform analogJoy;
 	string UtcOffsetString;
-	TimeSpan UtcOffset = DateTime.UtcNow - DateTime.Now;	
+	TimeSpan UtcOffset = -TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow);
 	
 	public static bool restartPressed;
 	public static bool SHOW_RESULT;

@@ -4,7 +4,8 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-public class LevelTests : GameTest
+/// <summary>Loads a level scene and sends the ship what the physics would.</summary>
+public abstract class LevelTest : GameTest
 {
 	protected Player player;
 
@@ -42,7 +43,10 @@ public class LevelTests : GameTest
 	protected void Enter(GameObject trigger, string message = "OnTriggerEnter") { player.SendMessage(message, trigger.GetComponent<Collider>()); }
 	protected static UILabel Hint() { return GameObject.Find("_GUI (3D)/Camera/Anchor/Panel GUI").GetComponent<HintEngine>().lbl_hint; }
 	protected static Transform Hud(string path) { return GameObject.Find("_GUI (3D)/Camera/Anchor/Panel GUI").transform.Find(path); }
+}
 
+public class LevelTests : LevelTest
+{
 	[Fact]
 	public void J15_LevelSetupAndFinish()
 	{

@@ -193,6 +193,7 @@ public static class Scenes
 		foreach (string h in hudObjects) Make(h, hud);
 		foreach (string h in hudSprites) Make(h, hud).AddComponent<UISprite>();
 		foreach (string h in hudLabels) Make(h, hud).AddComponent<UILabel>();
+		foreach (string h in new[] { "Panel NEXT/_lbl_record", "Panel NEXT", "Panel RESTART", "scouter_lbl", "btn_scout/sprt_scoutOn", "tut_arrow", "tut_arrow2" }) hud.Find(h).gameObject.SetActive(false);
 		HintEngine hint = hud.gameObject.AddComponent<HintEngine>();
 		hint.panelObj = Label<UIPanelAlpha>("Panel INFO", hud);
 		hint.lbl_hint = Label<UILabel>("Panel INFO/lbl_hint", hud);
