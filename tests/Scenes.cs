@@ -123,6 +123,32 @@ public static class Scenes
 		return menu;
 	}
 
+	/// <summary>The shop screen of the menu, with the store and promo-code scripts on its children.</summary>
+	public static InGameShop Shop()
+	{
+		Transform cam = Make("UI Root (3D)/Camera").transform;
+		GameObject shopObj = Make("Shop", cam);
+		var buttons = new GameObject[6];
+		for (int i = 0; i < 6; i++)
+		{
+			buttons[i] = Make("Shop Button " + i, shopObj.transform);
+			Make("Pricebox", buttons[i].transform);
+			Hidden("Unlocked", buttons[i].transform);
+			buttons[i].AddComponent<UIButtonMessage>();
+			buttons[i].AddComponent<UIButtonSound>();
+		}
+		InGameShop shop = shopObj.AddComponent<InGameShop>();
+		shop.shopButtons = buttons;
+		shop.f2pWindow = new[] { Hidden("F2P Window", shopObj.transform) };
+		shop.RedeemObjects = new[] { Make("Redeem 0", shopObj.transform), Hidden("Redeem 1", shopObj.transform), Make("Redeem 2", shopObj.transform), Make("Redeem 3", shopObj.transform), Hidden("Redeem 4", shopObj.transform) }
+			.Select(g => g.transform).ToArray();
+		Make("Store", shopObj.transform).AddComponent<Soomla.SoomlaInitializer>().inGameShop = shop;
+		NPC_Manager promo = Make("Promo", shopObj.transform).AddComponent<NPC_Manager>();
+		promo.lbl_promo = Label<UILabel>("Promo Label", promo.transform);
+		promo.input_promo = Label<UIInput>("Promo Input", promo.transform);
+		return shop;
+	}
+
 	static readonly string[] hudObjects =
 	{
 		"btn_sound/sprt_soundOn", "btn_sound/sprt_soundOff", "btn_music/sprt_musicOn", "btn_music/sprt_musicOff",

@@ -1,5 +1,8 @@
 // Stand-in for Google Mobile Ads (GoogleMobileAds.Api; an ad service: not rebuilt). An interstitial
-// loads at once and shows nothing; loads, shows and destroys are counted for the host to read.
+// loads in the background, ready from the next frame, and shows nothing; loads, shows and destroys
+// are counted for the host to read.
+using UnityEngine;
+
 namespace GoogleMobileAds.Api
 {
 	public class AdRequest
@@ -14,11 +17,12 @@ namespace GoogleMobileAds.Api
 	{
 		public static int loads, shows, destroys;
 		bool loaded;
+		int loadFrame;
 
 		public InterstitialAd(string adUnitId) { }
-		public void LoadAd(AdRequest request) { loads++; loaded = true; }
-		public bool IsLoaded() { return loaded; }
-		public void Show() { if (loaded) shows++; loaded = false; }
+		public void LoadAd(AdRequest request) { loads++; loaded = true; loadFrame = Time.frameCount; }
+		public bool IsLoaded() { return loaded && Time.frameCount > loadFrame; }
+		public void Show() { if (IsLoaded()) shows++; loaded = false; }
 		public void Destroy() { destroys++; loaded = false; }
 	}
 }

@@ -48,6 +48,7 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static float timeSinceLevelLoad { get; internal set; }
+		public static int frameCount { get { return Host.Frame; } }
 		public static float timeScale = 1f;
 		public static float fixedDeltaTime = 0.02f;
 
