@@ -42,6 +42,7 @@ namespace StandIn
 		internal static readonly HashSet<string> Held = new HashSet<string>(), Down = new HashSet<string>();
 		internal static readonly HashSet<int> Mouse = new HashSet<int>(), MouseDown = new HashSet<int>();
 		public static string InputString = "";
+		public static string GuiPress;
 		public static int TouchCount;
 
 		internal class Invocation { public MonoBehaviour owner; public string method; public float at; }
@@ -54,8 +55,8 @@ namespace StandIn
 			pendingLoad = null; Loader = null; building = 0; Frame = 0; fixedTime = 0;
 			Time.Restart();
 			Application.Restart();
-			Held.Clear(); Down.Clear(); Mouse.Clear(); MouseDown.Clear(); InputString = ""; TouchCount = 0;
-			ScreenWidth = 1280; ScreenHeight = 720; Platform = RuntimePlatform.LinuxPlayer;
+			Held.Clear(); Down.Clear(); Mouse.Clear(); MouseDown.Clear(); InputString = ""; GuiPress = null; TouchCount = 0;
+			ScreenWidth = 1280; ScreenHeight = 720; FrameTime = 0.02f; Platform = RuntimePlatform.LinuxPlayer;
 			Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			OpenedUrls.Clear(); QuitCount = 0; Errors.Clear();
 			PrefsPath = prefsPath;

@@ -196,13 +196,13 @@ namespace UnityEngine
 		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 	}
 
-	/// <summary>Immediate-mode GUI: draws nothing and no button is ever pressed.</summary>
+	/// <summary>Immediate-mode GUI: draws nothing; a button is pressed while the host holds its text in Host.GuiPress.</summary>
 	public static class GUI
 	{
 		public static void Label(Rect position, string text) { }
 		public static void Box(Rect position, string text) { }
-		public static bool Button(Rect position, string text) { return false; }
-		public static bool RepeatButton(Rect position, string text) { return false; }
+		public static bool Button(Rect position, string text) { return text == Host.GuiPress; }
+		public static bool RepeatButton(Rect position, string text) { return text == Host.GuiPress; }
 	}
 
 	public static class GUILayout
