@@ -211,7 +211,7 @@ public class EffectsTests : GameTest
 			core.isCore = true;
 		});
 		Host.Run(1f);
-		Assert.True(Vector3.Dot(tracker.transform.forward, Vector3.up) > 0.5f);
+		Assert.True(tracker.transform.forward.y > 0.5f);
 		Assert.InRange(sweeper.transform.eulerAngles.z, 160f, 170f);
 		Assert.InRange(spinner.transform.eulerAngles.z, 185f, 190f);
 		Assert.InRange(blinker.transform.Find("Base/Light").GetComponent<SpriteRenderer>().color.a, 0.01f, 0.6f);
@@ -403,8 +403,9 @@ public class EffectsTests : GameTest
 
 		tails.timeToInst = true;
 		Host.Step();
-		Assert.Equal(2, tails.transform.childCount);
-		Assert.Equal(2f, tails.transform.Cast<Transform>().First().GetComponent<BoxCollider>().size.x);
+		BoxCollider[] made = ((BoxCollider[])Object.FindObjectsOfType(typeof(BoxCollider))).Where(b => b.transform.parent == tails.transform).ToArray();
+		Assert.Equal(2, made.Length);
+		Assert.Equal(2f, made[0].size.x);
 		Assert.False(tails.timeToInst);
 	}
 }

@@ -6,14 +6,7 @@ using System.Collections.Generic;
 
 namespace Soomla.Store
 {
-	public interface IStoreAssets
-	{
-		int GetVersion();
-		VirtualCurrency[] GetCurrencies();
-		VirtualGood[] GetGoods();
-		VirtualCurrencyPack[] GetCurrencyPacks();
-		VirtualCategory[] GetCategories();
-	}
+	public interface IStoreAssets { }
 
 	public class VirtualCurrency { }
 	public class VirtualCurrencyPack { }
@@ -23,21 +16,13 @@ namespace Soomla.Store
 
 	public class PurchaseWithMarket : PurchaseType
 	{
-		public PurchaseWithMarket(string productId, double price) { ProductId = productId; Price = price; }
-		public string ProductId { get; private set; }
-		public double Price { get; private set; }
+		public PurchaseWithMarket(string productId, double price) { }
 	}
 
 	public class VirtualGood
 	{
-		public VirtualGood(string name, string description, string itemId, PurchaseType purchaseType)
-		{
-			Name = name; Description = description; ItemId = itemId; PurchaseType = purchaseType;
-		}
-		public string Name { get; private set; }
-		public string Description { get; private set; }
+		public VirtualGood(string name, string description, string itemId, PurchaseType purchaseType) { ItemId = itemId; }
 		public string ItemId { get; private set; }
-		public PurchaseType PurchaseType { get; private set; }
 	}
 
 	public class LifetimeVG : VirtualGood

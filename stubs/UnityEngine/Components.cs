@@ -60,7 +60,6 @@ namespace UnityEngine
 	{
 		public Collision(GameObject other) { gameObject = other; }
 		public GameObject gameObject { get; private set; }
-		public Transform transform { get { return gameObject.transform; } }
 	}
 
 	public struct RaycastHit
@@ -150,7 +149,6 @@ namespace UnityEngine
 	}
 
 	public class ParticleSystem : Component { public Color startColor = Color.white; }
-	public class Light : Behaviour { public Color color = Color.white; }
 	public class AudioListener : Behaviour { }
 	public class AudioClip : Object { }
 

@@ -82,7 +82,7 @@ namespace StandIn
 		{
 			if (!additive)
 			{
-				foreach (GameObject g in Live.Where(g => g.transform.parent == null && !g.keepOnLoad).ToList()) DestroyNow(g);
+				foreach (GameObject g in Live.Where(g => g.transform.parent == null).ToList()) DestroyNow(g);
 				Application.loadedLevelIndex = index;
 				Time.timeSinceLevelLoad = 0;
 			}

@@ -50,7 +50,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { if (obj != null) Host.ScheduleDestroy(obj, t); }
-		public static void DontDestroyOnLoad(Object target) { GameObject go = target is Component c ? c.gameObject : target as GameObject; if (go != null) go.transform.root.gameObject.keepOnLoad = true; }
 
 		public static Object[] FindObjectsOfType(Type type)
 		{
@@ -68,7 +67,6 @@ namespace UnityEngine
 	{
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeSelfFlag = true;
-		internal bool keepOnLoad;
 		internal bool isPrefab;
 		public string tag = "Untagged";
 		public Transform transform { get; private set; }
@@ -185,7 +183,7 @@ namespace UnityEngine
 		public static void print(object message) { Debug.Log(message); }
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		Transform parentTransform;
 		internal readonly List<Transform> children = new List<Transform>();
@@ -205,10 +203,6 @@ namespace UnityEngine
 				position = p; rotation = r;
 			}
 		}
-
-		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
-		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		internal IEnumerable<Transform> Subtree()
 		{
