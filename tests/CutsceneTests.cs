@@ -57,7 +57,8 @@ public class CutsceneTests : GameTest
 		{
 			foreach (UILabel label in intro ? intro.balloonText : new UILabel[0])
 				if (label.text != "" && !lines.Contains(label.text)) lines.Add(label.text);
-			if (iTween.Count(GameObject.Find("Ship") ?? new GameObject()) > 0 && GameObject.Find("Engine Particles")) particlesDuringFlight = true;
+			GameObject ship = GameObject.Find("Ship");
+			if (ship && iTween.Count(ship) > 0 && GameObject.Find("Engine Particles")) particlesDuringFlight = true;
 			Host.Step();
 		}
 		Host.Step();

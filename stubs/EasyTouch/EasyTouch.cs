@@ -24,7 +24,6 @@ public class EasyJoystick : MonoBehaviour
 
 	/// <summary>Where the host holds the stick, each axis from -1 to 1.</summary>
 	public Vector2 stick;
-	public float size = 1f;
 	bool moving;
 
 	internal static void Restart() { On_JoystickMove = On_JoystickMoveEnd = null; resetJoy = isJoySizeChanged = false; }
@@ -32,7 +31,7 @@ public class EasyJoystick : MonoBehaviour
 	void Update()
 	{
 		if (resetJoy) { stick = Vector2.zero; resetJoy = false; }
-		if (isJoySizeChanged) { size = 1f + PlayerPrefs.GetFloat("joy_size"); isJoySizeChanged = false; }
+		isJoySizeChanged = false;
 		var move = new MovingJoystick { joystickValue = stick };
 		if (stick.x != 0 || stick.y != 0) { moving = true; On_JoystickMove?.Invoke(move); }
 		else if (moving) { moving = false; On_JoystickMoveEnd?.Invoke(move); }

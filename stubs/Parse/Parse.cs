@@ -17,7 +17,7 @@ namespace Parse
 
 		public ParseObject(string className) { ClassName = className; }
 
-		public string ClassName { get; private set; }
+		string ClassName { get; set; }
 		public string ObjectId { get; private set; }
 
 		public object this[string key]

@@ -13,12 +13,12 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { LinuxPlayer, WindowsPlayer, Android, IPhonePlayer, WebGLPlayer }
+	public enum RuntimePlatform { LinuxPlayer, Android }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 	public enum SystemLanguage { English }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 	public enum Space { World, Self }
-	public enum KeyCode { None, Escape, UpArrow, DownArrow, LeftArrow, RightArrow, R, W, S, A, D }
+	public enum KeyCode { Escape, UpArrow, DownArrow, LeftArrow, RightArrow, R, W, S, A, D }
 
 	public static class Application
 	{
