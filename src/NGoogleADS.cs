@@ -12,6 +12,7 @@ public class NGoogleADS : MonoBehaviour {
 	IEnumerator Start () {
 		if (! InGameShop.UNLOCK_ADS) {
 			looper = true;
+			destroyADS = false;
 			InterstitialAd interstitial = new InterstitialAd (FULLSCREEN_ADS_ID);
 			
 			AdRequest request = new AdRequest.Builder().Build();

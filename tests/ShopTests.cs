@@ -185,6 +185,13 @@ public class ShopTests : LevelTest
 		NGoogleADS.destroyADS = true;
 		Host.Run(0.25f);
 		Assert.Equal(1, InterstitialAd.destroys);
+		// "Next" asks the level that is left to destroy its ad: the next level keeps and shows its own.
+		GameObject.Find("_GUI (3D)/Camera/Anchor/Panel GUI").SendMessage("NextLevel");
+		Host.Step(3);
+		Assert.Equal(3, Application.loadedLevel);
+		ADSwitcher.adsShowTimeCounter = 2;
+		Host.Run(0.25f);
+		Assert.Equal(2, InterstitialAd.shows);
 
 		Preload.adNetworkToUse = Preload.AD_NETWORK_TO_USE.ADBUDDIZ;
 		LoadLevel(2);
