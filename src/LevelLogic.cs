@@ -186,6 +186,7 @@ public class LevelLogic : MonoBehaviour
         {
             Player.state = Player.STATE.PAUSE;
             Application.LoadLevelAdditive("_Menu");
+            MainMenu.IN_MENU = true;
         }
     }
 

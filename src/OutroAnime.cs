@@ -31,6 +31,7 @@ public class OutroAnime : MonoBehaviour {
 	/// </summary>
 	void Start (){
 		MenuButtons.menuMusic = true;
+		MainMenu.IN_MENU = true;
 		animationObjects[0].gameObject.active = false;
 		engineParticles.gameObject.active = false;
 		foreach (UIPanelAlpha alphan in balloonAlphas)

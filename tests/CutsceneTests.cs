@@ -119,6 +119,11 @@ public class CutsceneTests : GameTest
 	[Fact]
 	public void J35_Outro()
 	{
+		// Came from a level entered from the level select; the menu the outro ends in marks unlocked achievements.
+		MainMenu.IN_MENU = false;
+		Host.LoadScene(0, () => new GameObject("Seed").AddComponent<PlayerPrefsManager>());
+		PlayerPrefs.SetString("achievement_3", "true");
+		Scenes.UseSceneLoader();
 		LoadOutro();
 		var shown = new List<int>();
 		var infoTexts = new List<string>();
@@ -150,6 +155,7 @@ public class CutsceneTests : GameTest
 		Host.Run(3.6f);
 		Assert.Equal(0, Application.loadedLevel);
 		Assert.True(MenuButtons.menuMusic);
+		Assert.True(GameObject.Find("UI Root (3D)/Camera/Achievements").GetComponent<AchieveMenu>().objArrayUnlocked[2].activeSelf);
 	}
 
 	[Fact]

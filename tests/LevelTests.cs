@@ -501,16 +501,27 @@ public class LevelTests : LevelTest
 			drag = new GameObject("Drag area");
 			CamCustom cam = drag.AddComponent<CamCustom>();
 			cam.draggableCamera = GameObject.Find("Main Camera").AddComponent<UIDraggableCamera>();
+			GameObject.Find("LevelLogic").GetComponent<LevelLogic>().cameraDistance = 5;
+			player.GetComponent<CameraTargetAttributes>().Offset = new Vector3(1, 0.5f, 0);
 		});
 		Transform cameraT = GameObject.Find("Main Camera").transform;
 		player.transform.position = new Vector3(4, 3, 0);
 		Host.Step();
-		Assert.True(cameraT.position.x > 0 && cameraT.position.x < 4);
+		Assert.True(cameraT.position.x > 0 && cameraT.position.x < 5);
+		// Settles at the ship plus the offset, 5 x 2 (the target's modifier) in front of it.
 		Host.Run(4f);
-		Assert.Equal(4f, cameraT.position.x, 1);
+		Assert.Equal(new Vector3(5, 3.5f, -10), cameraT.position);
+		// Looks ahead by velocity x 0.15, at most 3 on each axis (the paused ship keeps its velocity but stays).
+		Player.state = Player.STATE.PAUSE;
+		Player.playerRigidbody.velocity = new Vector3(40, -2, 0);
+		Host.Run(4f);
+		Assert.Equal(new Vector3(8, 3.2f, -10), cameraT.position);
+		Player.playerRigidbody.velocity = Vector3.zero;
+		Player.state = Player.STATE.PLAY;
+		Host.Run(4f);
 
 		drag.SendMessage("OnDrag", new Vector2(100, 0));
-		Assert.Equal(4f, cameraT.position.x, 1);
+		Assert.Equal(5f, cameraT.position.x, 1);
 		Assert.False(CamCustom.isDrag);
 
 		Transform scout = GameObject.FindWithTag("GUICamera").transform;
@@ -521,13 +532,13 @@ public class LevelTests : LevelTest
 		Assert.True(Hud("scouter_lbl").gameObject.activeSelf);
 		drag.SendMessage("OnDrag", new Vector2(100, 0));
 		Assert.True(CamCustom.isDrag);
-		Assert.Equal(3f, cameraT.position.x, 1);
+		Assert.Equal(4f, cameraT.position.x, 1);
 		Host.Step();
 		Assert.Equal(new Vector3(4, 3, 0), new Vector3(scout.position.x, scout.position.y, 0));
 
 		GameObject.Find("Main Camera").SendMessage("Scouter");
 		Assert.Equal(Player.STATE.PLAY, Player.state);
-		Assert.Equal(new Vector3(4, 3, 0), cameraT.position);
+		Assert.Equal(new Vector3(5, 3.5f, -10), cameraT.position);
 		Assert.True(Hud("sbtn_engine/sprt_engine").gameObject.activeSelf);
 
 		// A crash ends scouting.

@@ -91,8 +91,12 @@ public class MenuTests : GameTest
 	[Fact]
 	public void J07_PauseAndResume()
 	{
-		Scenes.UseSceneLoader();
-		Host.LoadScene(3, () => Scenes.Level(3));
+		LoadMenu();
+		PlayerPrefs.SetString("show_intro", "false");
+		PlayerPrefs.SetString("achievement_3", "true");
+		PlayerPrefs.SetFloat("total_points_in_lvl_3", 10f);
+		LoadMenu();
+		Find("UI Root (3D)/Camera/LevelSelect/Level 3").SendMessage("OnClick");
 		Host.Step(2);
 		GameObject levelCamera = Find("Main Camera");
 		Host.Hold("escape");
@@ -105,6 +109,9 @@ public class MenuTests : GameTest
 		Assert.False(MenuButton("btn_start").gameObject.activeSelf);
 		Assert.True(MenuButton("btn_resume").gameObject.activeSelf);
 		Assert.False(Find("UI Root (3D)/Camera").GetComponent<AudioListener>().enabled);
+		AchieveMenu achieves = Find("UI Root (3D)/Camera/Achievements").GetComponent<AchieveMenu>();
+		Assert.True(achieves.objArrayUnlocked[2].activeSelf);
+		Assert.Equal("Tap on achieve to see\nits description!", achieves.achieveText.text);
 
 		// The bloom button follows the saved pref while paused.
 		PlayerPrefs.SetString("bloom", "false");
@@ -339,6 +346,9 @@ public class MenuTests : GameTest
 		AudioSource music = Find("_PRELOAD").GetComponent<AudioSource>();
 		Assert.True(music.isPlaying);
 		Player.state = Player.STATE.PAUSE;
+		levels.levels[5].SendMessage("OnClick");
+		Host.Step();
+		Assert.Equal(0, Application.loadedLevel);
 		levels.levels[2].SendMessage("OnClick");
 		Assert.Equal(Player.STATE.PLAY, Player.state);
 		Assert.False(music.isPlaying);

@@ -91,6 +91,28 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
+	public void J03_SaveDefaults()
+	{
+		LoadPreloadScene();
+		Assert.Equal("[FFFF00]EASY", PlayerPrefs.GetString("difficulty_level"));
+		Assert.Equal(0.7f, PlayerPrefs.GetFloat("sound_volume"));
+		Assert.Equal("false", PlayerPrefs.GetString("achievement_35"));
+		Assert.Equal("true", PlayerPrefs.GetString("show_intro"));
+		Assert.Equal("true", PlayerPrefs.GetString("bloom"));
+
+		// Saved by a version before the golden key: the player's values stay, only the missing key is seeded.
+		PlayerPrefs.DeleteAll();
+		PlayerPrefs.SetString("player_prefs", "true");
+		PlayerPrefs.SetString("difficulty_level", "[FF0000]HARD");
+		PlayerPrefs.SetString("bloom", "false");
+		Relaunch();
+		LoadPreloadScene();
+		Assert.Equal("[FF0000]HARD", PlayerPrefs.GetString("difficulty_level"));
+		Assert.Equal("false", PlayerPrefs.GetString("bloom"));
+		Assert.Equal("false", PlayerPrefs.GetString("golden_key"));
+	}
+
+	[Fact]
 	public void J04_SignIn()
 	{
 		Host.Reachability = NetworkReachability.NotReachable;

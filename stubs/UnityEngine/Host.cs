@@ -321,8 +321,10 @@ namespace StandIn
 			return System.Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
 		}
 
+		/// <summary>As in Unity, an inactive object receives no message.</summary>
 		internal static void Send(GameObject g, string name, object value, bool hasValue, bool require)
 		{
+			if (!g.activeInHierarchy) return;
 			bool received = false;
 			foreach (MonoBehaviour b in Behaviours(g).ToList())
 			{
