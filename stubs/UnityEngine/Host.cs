@@ -38,7 +38,6 @@ namespace StandIn
 		public static readonly List<string> OpenedUrls = new List<string>();
 		public static int QuitCount;
 		public static readonly List<string> Errors = new List<string>();
-		public static bool Verbose;
 		internal static readonly HashSet<string> Held = new HashSet<string>(), Down = new HashSet<string>();
 		internal static readonly HashSet<int> Mouse = new HashSet<int>(), MouseDown = new HashSet<int>();
 		public static string InputString = "";
@@ -188,7 +187,6 @@ namespace StandIn
 		public static void Hold(string key) { Held.Add(key); Down.Add(key); }
 		public static void Release(string key) { Held.Remove(key); }
 		public static void HoldMouse(int button) { Mouse.Add(button); MouseDown.Add(button); }
-		public static void ReleaseMouse(int button) { Mouse.Remove(button); }
 
 		// ---------------- life cycle ----------------
 

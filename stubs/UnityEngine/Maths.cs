@@ -193,7 +193,6 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public const float Rad2Deg = 57.29578f;
-		public const float Deg2Rad = 0.01745329f;
 		public static float Round(float f) { return (float)Math.Round(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }

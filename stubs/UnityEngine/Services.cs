@@ -151,9 +151,10 @@ namespace UnityEngine
 		public string text { get { return request.Status == TaskStatus.RanToCompletion ? request.Result : ""; } }
 	}
 
+	/// <summary>The console: plain logs are not shown; an error is kept in Host.Errors, as the console shows it.</summary>
 	public static class Debug
 	{
-		public static void Log(object message) { if (Host.Verbose) Console.WriteLine(message); }
+		public static void Log(object message) { }
 		public static void LogError(object message) { Host.Errors.Add(Convert.ToString(message)); Console.Error.WriteLine(message); }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f) { }
 	}
