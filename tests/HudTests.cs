@@ -171,6 +171,8 @@ public class HudTests : LevelTest
 		Assert.True(Shown("Panel NEXT/_medal_gold"));
 		Assert.True(Shown("Panel NEXT/_lbl_record"));
 		Assert.Equal(total, PlayerPrefs.GetFloat("total_points_in_lvl_2"));
+		// The sign-up's continuation reports the total last: wait for it before reading what it writes.
+		Assert.True(SpinUntil(() => Reported("LEADERBOARD_ID_PLACEHOLDER", 124439L)));
 		Assert.Contains(("YOUR_LEADERBOARD_ID_LEVEL_2", 124439L), PlayGamesPlatform.Instance.scores);
 
 		ParseObject row = ParseObject.GetQuery("GP15").FindAsync().Result.Single();
@@ -183,7 +185,6 @@ public class HudTests : LevelTest
 		Assert.True(SpinUntil(() => ParseUser.CurrentUser != null));
 		Assert.Equal("124439@scores.example", ParseUser.CurrentUser.Email);
 		Assert.Equal(NGooglePlayServices.UserID(), ParseUser.CurrentUser.Username);
-		Assert.True(SpinUntil(() => PlayGamesPlatform.Instance.scores.Contains(("LEADERBOARD_ID_PLACEHOLDER", 124439L))));
 
 		// A lower score keeps the record; the running total grows.
 		Gui().SendMessage("NextLevel");
@@ -210,8 +211,8 @@ public class HudTests : LevelTest
 		ParseUser.LogOut();
 		LoadLevel(21, () => Pickup("Container", 30));
 		Finish(0, 10f);
-		Assert.True(SpinUntil(() => ParseUser.CurrentUser != null && ParseUser.CurrentUser.Email != "1000@scores.example"));
 		float points = Gui().GetComponent<InGameGUI>().totalPoints;
+		Assert.True(SpinUntil(() => Reported("LEADERBOARD_ID_PLACEHOLDER", 1000 + (long)points)));
 		Assert.Equal((1000 + (long)points) + "@scores.example", ParseUser.CurrentUser.Email);
 		Assert.Single(ParseObject.GetQuery("_User").FindAsync().Result);
 
@@ -241,6 +242,7 @@ public class HudTests : LevelTest
 	}
 
 	static bool SpinUntil(Func<bool> condition) { return System.Threading.SpinWait.SpinUntil(condition, 5000); }
+	static bool Reported(string board, long score) { lock (PlayGamesPlatform.Instance.scores) return PlayGamesPlatform.Instance.scores.Contains((board, score)); }
 
 	static UILabel Popup() { return Hud("Panel ACHIEVE/_lbl_achieve").GetComponent<UILabel>(); }
 

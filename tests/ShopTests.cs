@@ -140,21 +140,23 @@ public class ShopTests : LevelTest
 		promo.getPromocodes = true;
 		Host.Run(1.1f);
 
-		string Redeem(string code)
+		// The check's continuation writes the label, then the name to unlock: wait for its last write.
+		System.Reflection.FieldInfo unlockName = typeof(NPC_Manager).GetField("unlockName", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		string Redeem(string code, string unlocks = null)
 		{
 			promo.lbl_promo.text = "";
 			promo.input_promo.text = code;
 			promo.SendMessage("RedeemCode");
-			Assert.True(SpinUntil(() => promo.lbl_promo.text != ""));
+			Assert.True(SpinUntil(() => promo.lbl_promo.text != "" && (unlocks == null || (string)unlockName.GetValue(promo) == unlocks)));
 			Host.Run(1.1f);
 			return promo.lbl_promo.text;
 		}
 
-		Assert.Equal("[FFFF00]Code succesfully redeemed!", Redeem(codes[0].ObjectId));
+		Assert.Equal("[FFFF00]Code succesfully redeemed!", Redeem(codes[0].ObjectId, "golden_key"));
 		Assert.Equal("true", PlayerPrefs.GetString("golden_key"));
 		Assert.True(codes[0].Get<bool>("Redeemed"));
 		Assert.Equal("testID", codes[0].Get<string>("DeviceID"));
-		Assert.Equal("[FFFF00]You succesfully restored your promo code!", Redeem(codes[0].ObjectId));
+		Assert.Equal("[FFFF00]You succesfully restored your promo code!", Redeem(codes[0].ObjectId, "golden_key"));
 		codes[0]["DeviceID"] = "otherDevice";
 		Assert.Equal("[FFFF00]Sorry, the code you have entered was already redeemed!", Redeem(codes[0].ObjectId));
 		Assert.Equal("[FFFF00]Sorry, the code you have entered is invalid!", Redeem("nope"));
