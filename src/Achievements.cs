@@ -289,9 +289,9 @@ public class Achievements : MonoBehaviour
 		// achievment
 		if(!LevelLogic.unlockedAchieves[14]) 
 		{
-			// Fires only on the frame when exactly ten slots are true. If several unlocks land
-			// together and jump past ten, this one is not granted by this check.
-			if (LevelLogic.unlockedAchieves.Where(c => c == true).Count() == 10) 
+			// Fires once ten or more slots are true, so unlocks that land together and jump past
+			// ten, or saved progress above ten, still grant it.
+			if (LevelLogic.unlockedAchieves.Where(c => c == true).Count() >= 10) 
 			{
 				LevelLogic.unlockedAchieves[14] = true;
 				achieveBuffer.Add(15);
@@ -682,8 +682,8 @@ public class Achievements : MonoBehaviour
 
 		if (Player.playerCrashed) 
 		{
-			// Crashes are counted only while the unlockedAchieves[27] slot is still false.
-			if (!LevelLogic.unlockedAchieves[27]) // если мастер граббера не получен, то считать разбившиеся корабли
+			// Crashes are counted only while the master bomber slot, unlockedAchieves[21], is still false.
+			if (!LevelLogic.unlockedAchieves[21]) // если мастер бомбера не получен, то считать разбившиеся корабли
 			{
 				TOTAL_SHIP_CRASHED += 1;
 				PlayerPrefs.SetInt("total_ship_crashed", TOTAL_SHIP_CRASHED); PlayerPrefs.Save();

@@ -18,25 +18,27 @@ public class AirPropeller : MonoBehaviour
 
 			if (airPropeller != null)
 			{
-				// The direction comes from the parent's Z angle: 0 means right, 270 down, other
-				// angles of 180 or more left, and 90 up. For example, 200 pushes left. The 270
-				// check must stay before the >=180 one.
-				if (airPropeller.transform.eulerAngles.z == 0)
+				// The direction comes from the parent's Z angle, rounded so float drift still
+				// matches (359.99 reads as 0): 0 means right, 270 down, other angles of 180 or more
+				// left, and 90 up. For example, 200 pushes left. The 270 check must stay before the
+				// >=180 one.
+				float angleZ = Mathf.Round(airPropeller.transform.eulerAngles.z) % 360;
+				if (angleZ == 0)
 				{
 					Player.playerRigidbody.AddForce(Vector3.right * airSpeed);
 					Player.enterAirTrigger = false;
 				}
-				else if (airPropeller.transform.eulerAngles.z == 270)
+				else if (angleZ == 270)
 				{
 					Player.playerRigidbody.AddForce(-Vector3.up * airSpeed);
 					Player.enterAirTrigger = false;
 				}
-				else if (airPropeller.transform.eulerAngles.z >= 180)
+				else if (angleZ >= 180)
 				{
 					Player.playerRigidbody.AddForce(-Vector3.right * airSpeed);
 					Player.enterAirTrigger = false;
 				}
-				else if (airPropeller.transform.eulerAngles.z == 90.00001f || airPropeller.transform.eulerAngles.z == 90)
+				else if (angleZ == 90)
 				{
 					Player.playerRigidbody.AddForce(Vector3.up * airSpeed);
 					Player.enterAirTrigger = false;

@@ -49,7 +49,7 @@ public class CameraFocus : MonoBehaviour
         if (Application.loadedLevel >= 5 && !InGameGUI.isScoutTutorial)
         {
             // A toggle: entering scouting needs a flying player in PLAY state, and any other state
-            // leaves scouting.
+            // leaves scouting; a crash keeps its own state.
             if (Player.state == Player.STATE.PLAY && Player.canFly)
             {
                 Player.state = Player.STATE.SCOUT;
@@ -69,7 +69,8 @@ public class CameraFocus : MonoBehaviour
             }
             else
             {
-                Player.state = Player.STATE.PLAY;
+                if (Player.state != Player.STATE.CRASH)
+                    Player.state = Player.STATE.PLAY;
                 // The two labels are hidden only when the highlight reference is present.
                 if (inGameGUI.scouterHighlight != null)
                 {

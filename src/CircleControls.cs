@@ -16,6 +16,12 @@ public class CircleControls : MonoBehaviour
 
     }
 
+    void OnDisable()
+    {
+        EasyJoystick.On_JoystickMove -= On_JoystickMove;
+        EasyJoystick.On_JoystickMoveEnd -= On_JoystickMoveEnd;
+    }
+
     void Start()
     {
         ship = transform;

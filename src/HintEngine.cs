@@ -71,6 +71,7 @@ public class HintEngine : MonoBehaviour
         else
         {
             letsShowHint = false;
+            StopCoroutine("WFS");
         }
     }
 

@@ -301,8 +301,8 @@ public class InGameGUI : MonoBehaviour
 		SoundEngine.updateSoundEngine = true;
 		if (_soundVolume != 0.0f) 
 		{
-			_soundOn.gameObject.SetActive(true);
-			_soundOff.gameObject.SetActive(false);
+			_soundOn.gameObject.SetActive(false);
+			_soundOff.gameObject.SetActive(true);
 			
 			PlayerPrefs.SetFloat ("last_sound_volume", _soundVolume);
 			PlayerPrefs.SetFloat ("sound_volume", 0.0f);
@@ -310,8 +310,8 @@ public class InGameGUI : MonoBehaviour
 		} 
 		else 
 		{
-			_soundOn.gameObject.SetActive(false);
-			_soundOff.gameObject.SetActive(true);
+			_soundOn.gameObject.SetActive(true);
+			_soundOff.gameObject.SetActive(false);
 			
 			PlayerPrefs.SetFloat ("sound_volume", PlayerPrefs.GetFloat ("last_sound_volume"));
 			NGUITools.soundVolume = PlayerPrefs.GetFloat ("last_sound_volume") / 10;
@@ -882,7 +882,7 @@ public class InGameGUI : MonoBehaviour
 			}
 			
 			//Clamp points 		//LEADERBOARD MAX SCORE 499 999
-			if( totalPoints >= 500000 ) totalPoints = 673;
+			if( totalPoints >= 500000 ) totalPoints = 499999;
 			
 			//GIFTIZ
 			if(Application.loadedLevel == 3) GiftizBinding.missionComplete();

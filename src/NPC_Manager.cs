@@ -17,6 +17,8 @@ public class NPC_Manager : MonoBehaviour
 
 	private string unlockName;
 
+	private int stateToReport;
+
 	public bool getPromocodes;
 
 	private List<string> allPromoCodes = new List<string>();
@@ -52,6 +54,11 @@ public class NPC_Manager : MonoBehaviour
 			if (checkCodeNow) {
 				NPC_Check (codeToCheck);
 				checkCodeNow = false;
+			}
+
+			if (stateToReport != 0) {
+				ReportState (stateToReport);
+				stateToReport = 0;
 			}
 
 			if (unlockName != string.Empty) {
@@ -94,6 +101,7 @@ public class NPC_Manager : MonoBehaviour
 		ParseQuery<ParseObject> query = ParseObject.GetQuery ("PromoCodes");
 		query.FindAsync ().ContinueWith (t => {
 			IList<ParseObject> play = (IList<ParseObject>)t.Result;
+			allPromoCodes.Clear ();
 			Debug.Log ("Total amount of promo codes: " + play.Count);
 			foreach (ParseObject item in play) {
 				allPromoCodes.Add (item.ObjectId);
@@ -119,22 +127,22 @@ if (_code != string.Empty) {
 							codeObject ["DeviceID"] = deviceID;
 							codeObject.SaveAsync ();
 							
-							ReportState (3);
+							stateToReport = 3;
 							
 							unlockName = codeObject.Get<string> ("Unlock");
 							
 							
 						} else if (codeObject.Get<bool> ("Redeemed") && codeObject.Get<string> ("DeviceID") == deviceID) {
 							
-							ReportState (4);
+							stateToReport = 4;
 							unlockName = codeObject.Get<string> ("Unlock");
 							
 						} else {
-							ReportState (5);
+							stateToReport = 5;
 						}
 					} catch {
 						
-						ReportState (6);
+						stateToReport = 6;
 						
 					}
 					

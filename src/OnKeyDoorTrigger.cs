@@ -226,10 +226,10 @@ public class OnKeyDoorTrigger : MonoBehaviour {
         }
 
         // With the master key, this door moves whatever keys it needs. Opening still requires that
-        // the player last touched this door, but closing does not.
+        // the player last touched this door, or openThisDoor, but closing does not.
         if (InGameShop.GOLDEN_KEY) {
 
-            if (doorOpen == true && gameObject == Player.collidedGameObject) {
+            if ((doorOpen == true && gameObject == Player.collidedGameObject) || openThisDoor == true) {
                 // Translate along local forward should raise localPosition.y. The doors stop near
                 // 2.9 on the way up and 1.5 on the way down, checked only on Door_A. One frame's
                 // step can overshoot either bound. At 0.65 units/s, the 1.4 unit travel takes

@@ -893,6 +893,7 @@ public class Player : MonoBehaviour
 					// The hint turns green only when the ship is tilted by at least 1 degree above
 					// a platform, that is, when stabilising would help. Hits with other tags,
 					// apart from DeathBlock, leave the flag unchanged.
+					playerAbovePlatform = false;
 					if(transform.eulerAngles.z >= 1f)
 					{
 						if(transform.eulerAngles.z <= 359f)
@@ -937,7 +938,7 @@ public class Player : MonoBehaviour
 		// The rays start 1/7 unit to either side of the centre. The origin shift uses world right,
 		// while the direction uses the ship's local right, so the starting points do not rotate
 		// with the ship.
-		if (Physics.Raycast(transform.position - Vector3.right/7, -transform.right * rayDistance, out rightRaycast))
+		if (Physics.Raycast(transform.position - Vector3.right/7, -transform.right, out rightRaycast, rayDistance))
 		{
 			switch(rightRaycast.transform.tag)
 			{
@@ -1036,7 +1037,7 @@ public class Player : MonoBehaviour
 			}
 		}
 
-		if (Physics.Raycast(transform.position + Vector3.right/7, transform.right * rayDistance, out leftRaycast))
+		if (Physics.Raycast(transform.position + Vector3.right/7, transform.right, out leftRaycast, rayDistance))
 		{
 			switch(leftRaycast.transform.tag)
 			{

@@ -92,9 +92,9 @@ public class Preload : MonoBehaviour
 		yield return www;		
 		
 		// Takes the first run of digits anywhere in the response as the ad count, whatever key it
-		// belongs to; int.Parse throws if there are no digits.
+		// belongs to; with no digits (or a failed download) the count is kept.
 		string adsDelay = Regex.Match(www.text, @"\d+").Value;
-		adsCount = int.Parse(adsDelay);
+		if (adsDelay != string.Empty) adsCount = int.Parse(adsDelay);
 		
 		if (www.text.Contains("live=true")) isLive = true;
 		if (www.text.Contains("debug=true")) LevelLogic.DEBUG = true;

@@ -143,13 +143,12 @@ public class ProjectorAI : MonoBehaviour
         // the motion.
         if(_projector == "LProjector")
         {   
-            // The left projector sweeps from 180 down to about 124 degrees and back; the turn
-            // points rely on Mathf.Round hitting the exact integer, which a large frame step can
-            // skip.
+            // The left projector sweeps from 180 down to about 124 degrees and back; it turns once
+            // the rounded angle reaches or passes a turn point, so a large frame step cannot skip it.
             if(_myTransform.eulerAngles.z >= lRandomUpPos && rotateUp)
             {  
               _myTransform.Rotate(- Vector3.forward * Time.deltaTime * strtPltRotSpd);
-              if(Mathf.Round(_myTransform.eulerAngles.z) == lRandomUpPos)
+              if(Mathf.Round(_myTransform.eulerAngles.z) <= lRandomUpPos)
               {
                   rotateUp = false;
                   initRandom = true;
@@ -158,7 +157,7 @@ public class ProjectorAI : MonoBehaviour
             else if(_myTransform.eulerAngles.z <= 180 && !rotateUp  )
             {        
               _myTransform.Rotate(Vector3.forward * Time.deltaTime * strtPltRotSpd);            
-              if(Mathf.Round(_myTransform.eulerAngles.z) == 180)
+              if(Mathf.Round(_myTransform.eulerAngles.z) >= 180)
               {
                   rotateUp = true;
               }
@@ -169,7 +168,7 @@ public class ProjectorAI : MonoBehaviour
            if (_myTransform.eulerAngles.z <= rRandomUpPos && rotateUp)
            {
              _myTransform.Rotate(Vector3.forward * Time.deltaTime * strtPltRotSpd); 
-              if(Mathf.Round(_myTransform.eulerAngles.z) == rRandomUpPos)
+              if(Mathf.Round(_myTransform.eulerAngles.z) >= rRandomUpPos)
               {
                   rotateUp = false;
               }

@@ -14,28 +14,23 @@ public class SecretDebugger : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The levels follow a touch count of one, two, one, two, one, then none.
+	/// The levels follow a touch count of one, two, one, two, one, then none, one step per frame.
 	/// </summary>
 	void SecretDebug ()
 	{
-		if (Input.touchCount == 1) {
+		if (Input.touchCount == 1 && secretLevel == 0) {
 			secretLevel = 1;
-			if (Input.touchCount == 2 && secretLevel == 1) {
-				secretLevel = 2;
-				if (Input.touchCount == 1 && secretLevel == 2) {
-					secretLevel = 3;
-					if (Input.touchCount == 2 && secretLevel == 3) {
-						secretLevel = 4;
-						if (Input.touchCount == 1 && secretLevel == 4) {
-							secretLevel = 5;
-							if (Input.touchCount == 0 && secretLevel == 5) {
-								secretDebugger = true;
-								secretLevel = 0;
-							}
-						}
-					}
-				}
-			}
+		} else if (Input.touchCount == 2 && secretLevel == 1) {
+			secretLevel = 2;
+		} else if (Input.touchCount == 1 && secretLevel == 2) {
+			secretLevel = 3;
+		} else if (Input.touchCount == 2 && secretLevel == 3) {
+			secretLevel = 4;
+		} else if (Input.touchCount == 1 && secretLevel == 4) {
+			secretLevel = 5;
+		} else if (Input.touchCount == 0 && secretLevel == 5) {
+			secretDebugger = true;
+			secretLevel = 0;
 		}
 	}
 }

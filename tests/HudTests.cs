@@ -241,6 +241,15 @@ public class HudTests : LevelTest
 		Assert.Empty(ParseObject.GetQuery("GP15").FindAsync().Result);
 	}
 
+	[Fact]
+	public void J27_Results_PointsOverTheLeaderboardMaximumAreCapped()
+	{
+		LoadLevel(2, () => Pickup("Container", 30));
+		InGameGUI.superBonus = 600000f;
+		Finish(0, 10f);
+		Assert.Equal(499999, ParseObject.GetQuery("GP15").FindAsync().Result.Single()["Score"]);
+	}
+
 	static bool SpinUntil(Func<bool> condition) { return System.Threading.SpinWait.SpinUntil(condition, 5000); }
 	static bool Reported(string board, long score) { lock (PlayGamesPlatform.Instance.scores) return PlayGamesPlatform.Instance.scores.Contains((board, score)); }
 
@@ -268,6 +277,19 @@ public class HudTests : LevelTest
 		Host.Step();
 		Assert.Equal(1, PlayerPrefs.GetInt("total_discs_delivered"));
 		Assert.Equal(0, LevelLogic.containersGot);
+	}
+
+	[Fact]
+	public void J28_Achievements_CrashesCountAfterMasterGrabberAndMoreThanTenGrantTheTenAchievement()
+	{
+		GameObject wall = null;
+		LoadLevel(2, () => wall = Box("Wall", "Untagged", new Vector3(9, 9, 0), Vector3.one));
+		// Eleven slots, master grabber among them; master bomber and the ten-achievement slot stay false.
+		for (int i = 22; i <= 32; i++) LevelLogic.unlockedAchieves[i] = true;
+		Touch(wall);
+		Host.Step(2);
+		Assert.Equal(1, PlayerPrefs.GetInt("total_ship_crashed"));
+		Assert.Equal("true", PlayerPrefs.GetString("achievement_15"));
 	}
 
 	[Fact]

@@ -160,6 +160,10 @@ public class LevelTests : LevelTest
 		Assert.True(Player.playerRigidbody.velocity.x > 0);
 		Assert.Equal(270f, circle.transform.eulerAngles.z, 2);
 		Assert.True(circle.GetComponent<Rigidbody>().velocity.x > 0);
+		// A destroyed ship no longer listens to the stick.
+		Object.Destroy(circle);
+		Host.Step(2);
+		Assert.Empty(Host.Errors);
 
 		tail.SendMessage("OnTriggerEnter", playerCollider.GetComponent<Collider>());
 		Assert.False(Player.allowRotation);
@@ -214,13 +218,14 @@ public class LevelTests : LevelTest
 	[Fact]
 	public void J19_Pickups()
 	{
-		GameObject platform = null, disc = null, start = null, key = null, coin = null;
+		GameObject platform = null, disc = null, far = null, start = null, key = null, coin = null;
 		LoadLevel(2, () =>
 		{
 			platform = Platform();
 			disc = Pickup("Container");
 			disc.AddComponent<Container>();
-			Pickup("Container", 20).AddComponent<Container>();
+			far = Pickup("Container", 20);
+			far.AddComponent<Container>();
 			start = Box("Start Platform", "StartPlatform", new Vector3(0, -10, 0), Vector3.one);
 			key = Pickup("RedKey", 40f);
 			coin = Pickup("Coin", 50f);
@@ -248,6 +253,11 @@ public class LevelTests : LevelTest
 		Assert.Equal(1, LevelLogic.containersCollected);
 		Assert.Equal("Data discs collected: 1/2", Hint().text);
 		Host.Run(1.1f);
+		// The side rays reach rayDistance only: the disc far along the same line stays.
+		Touch(platform, "OnCollisionStay");
+		Host.Run(1.2f);
+		Assert.True(far.activeSelf);
+		Assert.Equal(0, LevelLogic.containersGot);
 
 		key.transform.position = new Vector3(-1, 0, 0);
 		coin.transform.position = new Vector3(1, 0, 0);
@@ -394,11 +404,18 @@ public class LevelTests : LevelTest
 	public void J21_Doors_GoldenKeyOpensWithoutKeys()
 	{
 		InGameShop.GOLDEN_KEY = true;
-		(GameObject door, Transform leaf) keyed = default;
-		LoadLevel(2, () => { keyed = Door<OnKeyDoorTrigger>("Key Door", 6); keyed.door.GetComponent<OnKeyDoorTrigger>().needBlueKey = true; });
+		(GameObject door, Transform leaf) keyed = default, own = default;
+		LoadLevel(2, () =>
+		{
+			keyed = Door<OnKeyDoorTrigger>("Key Door", 6);
+			keyed.door.GetComponent<OnKeyDoorTrigger>().needBlueKey = true;
+			own = Door<OnKeyDoorTrigger>("Own Door", 12);
+			own.door.GetComponent<OnKeyDoorTrigger>().openThisDoor = true;
+		});
 		Enter(keyed.door);
 		Host.Run(1f);
 		Assert.True(keyed.leaf.localPosition.y > 2.5f);
+		Assert.True(own.leaf.localPosition.y > 2.5f);
 		Assert.True(keyed.door.transform.Find("l_green_up").gameObject.activeSelf);
 	}
 
@@ -422,6 +439,13 @@ public class LevelTests : LevelTest
 		Enter(air, "OnTriggerStay");
 		Host.Step();
 		Assert.Equal(AirPropeller.airSpeed * Time.fixedDeltaTime, Player.playerRigidbody.velocity.x, 4);
+		Assert.False(Player.enterAirTrigger);
+		// A fan turned a hair under a full turn still faces right.
+		air.transform.parent.rotation = Quaternion.Euler(0, 0, -0.01f);
+		Player.playerRigidbody.Sleep();
+		Enter(air, "OnTriggerStay");
+		Host.Step();
+		Assert.True(Player.playerRigidbody.velocity.x > 0);
 		Assert.False(Player.enterAirTrigger);
 
 		Player.playerRigidbody.Sleep();
@@ -546,6 +570,7 @@ public class LevelTests : LevelTest
 		Touch(Box("Wall", "Untagged", new Vector3(9, 9, 0), Vector3.one));
 		Host.Step();
 		Assert.False(CameraFocus.isScouting);
+		Assert.Equal(Player.STATE.CRASH, Player.state);
 	}
 
 	[Fact]
@@ -583,5 +608,15 @@ public class LevelTests : LevelTest
 		Assert.True(hint.panelObj.alpha > 1f);
 		Host.Run(4f);
 		Assert.True(hint.panelObj.alpha <= 0f);
+
+		// A hint set just after the previous one ends still fades in.
+		hint.SetHint(true, "Again");
+		Assert.True(Host.StepUntil(() => hint.panelObj.alpha > 1f, 200));
+		Assert.True(Host.StepUntil(() => hint.panelObj.alpha <= 0f, 400));
+		Host.Step(3);
+		hint.SetHint(true, "Next");
+		Host.Run(1f);
+		Assert.Equal("Next", hint.lbl_hint.text);
+		Assert.True(hint.panelObj.alpha > 0.3f);
 	}
 }

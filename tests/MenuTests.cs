@@ -285,6 +285,21 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
+	public void J11_DevTools_SecretTouchSequenceSetsTheDebugger()
+	{
+		Host.LoadScene(0, () => new GameObject("Debugger").AddComponent<SecretDebugger>());
+		foreach (int touches in new[] { 1, 1, 2, 1, 2, 2, 1 })
+		{
+			Host.TouchCount = touches;
+			Host.Step();
+		}
+		Assert.False(SecretDebugger.secretDebugger);
+		Host.TouchCount = 0;
+		Host.Step();
+		Assert.True(SecretDebugger.secretDebugger);
+	}
+
+	[Fact]
 	public void J12_Giftiz()
 	{
 		LoadMenu();

@@ -98,6 +98,11 @@ public class ShopTests : LevelTest
 		StoreInventory.GiveItem("ID_golden_key", 1);
 		Host.Run(1f);
 		Assert.Equal("false", PlayerPrefs.GetString("golden_key"));
+		// Paused again, a later purchase starts a new checker.
+		Player.state = Player.STATE.PAUSE;
+		store.SendMessage("ButtonGoldenKey");
+		Host.Run(0.6f);
+		Assert.Equal("true", PlayerPrefs.GetString("golden_key"));
 		LoadLevel(2);
 		Host.Loader = (index, name) => { Scenes.Menu(); Scenes.Shop(); };
 		GameObject.Find("_GUI (3D)/Camera/Anchor/Panel GUI").SendMessage("OnMenu");
@@ -140,14 +145,16 @@ public class ShopTests : LevelTest
 		promo.getPromocodes = true;
 		Host.Run(1.1f);
 
-		// The check's continuation writes the label, then the name to unlock: wait for its last write.
+		// The check's continuation writes the state to report, then the name to unlock: wait for its last write.
+		// The label follows on the main thread, where a label may change.
 		System.Reflection.FieldInfo unlockName = typeof(NPC_Manager).GetField("unlockName", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		System.Reflection.FieldInfo state = typeof(NPC_Manager).GetField("stateToReport", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 		string Redeem(string code, string unlocks = null)
 		{
 			promo.lbl_promo.text = "";
 			promo.input_promo.text = code;
 			promo.SendMessage("RedeemCode");
-			Assert.True(SpinUntil(() => promo.lbl_promo.text != "" && (unlocks == null || (string)unlockName.GetValue(promo) == unlocks)));
+			Assert.True(SpinUntil(() => (int)state.GetValue(promo) != 0 && (unlocks == null || (string)unlockName.GetValue(promo) == unlocks)));
 			Host.Run(1.1f);
 			return promo.lbl_promo.text;
 		}

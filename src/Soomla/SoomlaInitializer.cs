@@ -210,7 +210,7 @@ public class SoomlaInitializer : MonoBehaviour
     
      /// <summary>
      /// Only one poller runs; it checks every half second until the player state becomes PLAY.
-     /// stopChecking is never reset, so once set, later pollers exit after their first check.
+     /// Once it ends, both flags are cleared, so a later purchase starts a new poller.
      /// </summary>
      private IEnumerator PurchaseAutoChecker()
     {
@@ -236,6 +236,8 @@ public class SoomlaInitializer : MonoBehaviour
             
             yield return new WaitForSeconds(.5f);
         }
+        checkerWorking = false;
+        stopChecking = false;
     }
 
     private void NUnityAnalitycs (string _ulockName)

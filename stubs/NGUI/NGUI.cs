@@ -10,7 +10,10 @@ public class UIWidget : MonoBehaviour
 
 public class UILabel : UIWidget
 {
-	public string text = "";
+	string labelText = "";
+
+	/// <summary>As in Unity, a widget changes on the main thread only: set from another thread, it throws.</summary>
+	public string text { get { return labelText; } set { StandIn.Host.RequireMainThread("UILabel.text"); labelText = value; } }
 }
 
 public class UISprite : UIWidget

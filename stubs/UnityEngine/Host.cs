@@ -22,6 +22,7 @@ namespace StandIn
 		static int building;
 		static (int index, string name, bool additive)? pendingLoad;
 		static float fixedTime;
+		static System.Threading.Thread mainThread;
 		internal static bool BuildingPrefab;
 		internal static int Frame;
 		internal static bool EndOfFrame;
@@ -51,7 +52,7 @@ namespace StandIn
 		{
 			foreach (GameObject g in Live.ToList()) DestroyNow(g);
 			Live.Clear(); Invokes.Clear(); routines.Clear(); destroys.Clear(); resources.Clear();
-			pendingLoad = null; Loader = null; building = 0; Frame = 0; fixedTime = 0;
+			pendingLoad = null; Loader = null; building = 0; Frame = 0; fixedTime = 0; mainThread = null;
 			Time.Restart();
 			Application.Restart();
 			Held.Clear(); Down.Clear(); Mouse.Clear(); MouseDown.Clear(); InputString = ""; GuiPress = null; TouchCount = 0;
@@ -143,6 +144,7 @@ namespace StandIn
 
 		static void StepOne()
 		{
+			mainThread = System.Threading.Thread.CurrentThread;
 			Frame++;
 			float dt = FrameTime * Time.timeScale;
 			Time.Advance(dt, FrameTime);
@@ -180,6 +182,13 @@ namespace StandIn
 				pendingLoad = null;
 				LoadScene(load.index, () => Loader?.Invoke(load.index, load.name), load.additive);
 			}
+		}
+
+		/// <summary>The thread that steps frames is the main thread; engine objects throw when changed from another.</summary>
+		internal static void RequireMainThread(string member)
+		{
+			if (mainThread != null && System.Threading.Thread.CurrentThread != mainThread)
+				throw new InvalidOperationException(member + " can only be called from the main thread.");
 		}
 
 		// ---------------- input ----------------
@@ -352,6 +361,8 @@ namespace StandIn
 			return c;
 		}
 
+		internal static void StopRoutines(MonoBehaviour owner, string methodName) { routines.RemoveAll(r => r.owner == owner && r.methodName == methodName); }
+
 		static void Advance(Coroutine c)
 		{
 			while (c.stack.Count > 0)
@@ -400,6 +411,7 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
+		internal string methodName;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object waitingOn;
 		internal int frame;

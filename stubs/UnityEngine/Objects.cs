@@ -176,7 +176,14 @@ namespace UnityEngine
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartRoutine(this, routine); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value) { return StartCoroutine((IEnumerator)Host.Call(this, methodName, value, value != null)); }
+		public Coroutine StartCoroutine(string methodName, object value)
+		{
+			Coroutine started = StartCoroutine((IEnumerator)Host.Call(this, methodName, value, value != null));
+			if (started != null) started.methodName = methodName;
+			return started;
+		}
+		/// <summary>Stops this behaviour's coroutines that were started by this method name.</summary>
+		public void StopCoroutine(string methodName) { Host.StopRoutines(this, methodName); }
 		public void Invoke(string methodName, float time) { Host.Invokes.Add(new Host.Invocation { owner = this, method = methodName, at = Time.time + time }); }
 		public bool IsInvoking(string methodName) { return Host.Invokes.Any(i => i.owner == this && i.method == methodName); }
 		public static void print(object message) { Debug.Log(message); }
