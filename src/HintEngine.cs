@@ -56,7 +56,7 @@ public class HintEngine : MonoBehaviour
         else
         {
             // Once fully visible, a new coroutine starts every frame. Each one runs HideHint a
-            // single time, two seconds later.
+            // single time, two seconds later, unless the hint has ended by then.
             StartCoroutine("WFS");
         }
     }
