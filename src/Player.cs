@@ -853,7 +853,7 @@ public class Player : MonoBehaviour
 			
 			if(LevelLogic.VISUAL_EFFECTS == true)
 			{
-				playerGlow.gameObject.gameObject.active = !playerGlow.gameObject.gameObject.active;       
+				playerGlow.gameObject.active = !playerGlow.gameObject.active;       
 			}
 			
 			if(playerRigidbody.GetComponent<Renderer>().enabled == true)
@@ -976,7 +976,7 @@ public class Player : MonoBehaviour
 					shield = SHIELD.RED_SHIELD;
 					hintEngine.SetHint(true,"Red Shield ACTIVE");
 					PlayerAI.obj = PlayerAI.OBJ.GOT_RED_OBJ;
-					rightRaycast.transform.gameObject.gameObject.SetActive(false);
+					rightRaycast.transform.gameObject.SetActive(false);
 					SoundEngine.soundManager[6] = true;
 					redShieldCollected = true;
 					break;
@@ -985,7 +985,7 @@ public class Player : MonoBehaviour
 					shield = SHIELD.GREEN_SHIELD;
 					hintEngine.SetHint(true,"Green Shield ACTIVE");
 					PlayerAI.obj = PlayerAI.OBJ.GOT_GREEN_OBJ;
-					rightRaycast.transform.gameObject.gameObject.SetActive(false);
+					rightRaycast.transform.gameObject.SetActive(false);
 					SoundEngine.soundManager[6] = true;
 					greenShieldCollected = true;
 					break;
@@ -994,7 +994,7 @@ public class Player : MonoBehaviour
 					shield = SHIELD.BLUE_SHIELD;
 					hintEngine.SetHint(true,"Blue Shield ACTIVE");
 					PlayerAI.obj = PlayerAI.OBJ.GOT_BLUE_OBJ;
-					rightRaycast.transform.gameObject.gameObject.SetActive(false);
+					rightRaycast.transform.gameObject.SetActive(false);
 					SoundEngine.soundManager[6] = true;
 					blueShieldCollected = true;
 					break;
@@ -1002,7 +1002,7 @@ public class Player : MonoBehaviour
 				case "Coin":
 					hintEngine.SetHint(true,"5000 points GET");
 					PlayerAI.obj = PlayerAI.OBJ.GOT_YELLOW_OBJ;
-					rightRaycast.transform.gameObject.gameObject.SetActive(false);
+					rightRaycast.transform.gameObject.SetActive(false);
 					InGameGUI.superBonus += 5000;
 					SoundEngine.soundManager[5] = true;
 					break;
@@ -1073,7 +1073,7 @@ public class Player : MonoBehaviour
 					shield = SHIELD.RED_SHIELD;
 					hintEngine.SetHint(true,"Red Shield ACTIVE");
 					PlayerAI.obj = PlayerAI.OBJ.GOT_RED_OBJ;
-					leftRaycast.transform.gameObject.gameObject.SetActive(false);
+					leftRaycast.transform.gameObject.SetActive(false);
 					SoundEngine.soundManager[6] = true;
 					redShieldCollected = true;
 					break;
@@ -1082,7 +1082,7 @@ public class Player : MonoBehaviour
                     shield = SHIELD.GREEN_SHIELD;
 					hintEngine.SetHint(true,"Green Shield ACTIVE");
 					PlayerAI.obj = PlayerAI.OBJ.GOT_GREEN_OBJ;
-					leftRaycast.transform.gameObject.gameObject.SetActive(false);
+					leftRaycast.transform.gameObject.SetActive(false);
 					SoundEngine.soundManager[6] = true;
 					greenShieldCollected = true;
 					break;
@@ -1091,7 +1091,7 @@ public class Player : MonoBehaviour
 					shield = SHIELD.BLUE_SHIELD;
 					hintEngine.SetHint(true,"Blue Shield ACTIVE");
 					PlayerAI.obj = PlayerAI.OBJ.GOT_BLUE_OBJ;
-					leftRaycast.transform.gameObject.gameObject.SetActive(false);
+					leftRaycast.transform.gameObject.SetActive(false);
 					SoundEngine.soundManager[6] = true;
 					blueShieldCollected = true;
 					break;
@@ -1099,7 +1099,7 @@ public class Player : MonoBehaviour
 				case "Coin":
 					hintEngine.SetHint(true,"5000 points GET");
 					PlayerAI.obj = PlayerAI.OBJ.GOT_YELLOW_OBJ;
-					leftRaycast.transform.gameObject.gameObject.SetActive(false);
+					leftRaycast.transform.gameObject.SetActive(false);
 					InGameGUI.superBonus += 5000;
 					SoundEngine.soundManager[5] = true;
 					break;
