@@ -44,7 +44,7 @@ public class PlayerAI : MonoBehaviour
 	/// Guards against overlapping runs, since Update starts a coroutine every frame while obj is
 	/// set; later starts exit at once.
 	/// </summary>
-	bool iEnumerated;
+	bool isPainting;
 
     void Update()
     {
@@ -103,61 +103,61 @@ public class PlayerAI : MonoBehaviour
 	{
 		// Any run already in progress makes this call a no-op, so a colour change mid-animation is
 		// ignored.
-		if (iEnumerated) yield break;
-		iEnumerated = true;
+		if (isPainting) yield break;
+		isPainting = true;
 		botRes.GetComponent<Renderer>().material.color = color;
 		yield return new WaitForSeconds(timeToWait);
-		midRes.GetComponent<Renderer>().material.color = color;;
+		midRes.GetComponent<Renderer>().material.color = color;
 		yield return new WaitForSeconds(timeToWait);
-		topRes.GetComponent<Renderer>().material.color = color;;
+		topRes.GetComponent<Renderer>().material.color = color;
 		yield return new WaitForSeconds(timeToWait);
 		// Set only after the last wait, so the default run starts 0.45 s (3 x 0.15) after the
 		// first colour change.
 		paintNext = true;
-		iEnumerated = false;
+		isPainting = false;
 	}
 
 	IEnumerator PaintDown(Color color)
 	{
-		if (iEnumerated) yield break;
-		iEnumerated = true;
+		if (isPainting) yield break;
+		isPainting = true;
 		topRes.GetComponent<Renderer>().material.color = color;
 		yield return new WaitForSeconds(timeToWait);
-		midRes.GetComponent<Renderer>().material.color = color;;
+		midRes.GetComponent<Renderer>().material.color = color;
 		yield return new WaitForSeconds(timeToWait);
-		botRes.GetComponent<Renderer>().material.color = color;;
+		botRes.GetComponent<Renderer>().material.color = color;
 		yield return new WaitForSeconds(timeToWait);
 		paintNext = true;
-		iEnumerated = false;
+		isPainting = false;
 	}
 	
 	IEnumerator PaintToDefaultUp()
 	{
-		if (iEnumerated) yield break;
-		iEnumerated = true;
+		if (isPainting) yield break;
+		isPainting = true;
 		botRes.GetComponent<Renderer>().material.color = defaultC;
 		yield return new WaitForSeconds(timeToWait);
-		midRes.GetComponent<Renderer>().material.color = defaultC;;
+		midRes.GetComponent<Renderer>().material.color = defaultC;
 		yield return new WaitForSeconds(timeToWait);
 		topRes.GetComponent<Renderer>().material.color = defaultC;
 		// No wait follows the last segment, so this run takes 0.3 s; clearing obj here ends the
 		// cycle.
 		paintNext = false;
 		obj = OBJ.NO_OBJ;
-		iEnumerated = false;
+		isPainting = false;
 	}
 	
 	IEnumerator PaintToDefaultDown()
 	{
-		if (iEnumerated) yield break;
-		iEnumerated = true;
+		if (isPainting) yield break;
+		isPainting = true;
 		topRes.GetComponent<Renderer>().material.color = defaultC;
 		yield return new WaitForSeconds(timeToWait);
-		midRes.GetComponent<Renderer>().material.color = defaultC;;
+		midRes.GetComponent<Renderer>().material.color = defaultC;
 		yield return new WaitForSeconds(timeToWait);
-		botRes.GetComponent<Renderer>().material.color = defaultC;;
+		botRes.GetComponent<Renderer>().material.color = defaultC;
 		paintNext = false;
 		obj = OBJ.NO_OBJ;
-		iEnumerated = false;
+		isPainting = false;
 	}
 }
