@@ -38,7 +38,6 @@ public class MenuBG : MonoBehaviour
 
    void Update()
    {
-        bool f = true;
         objCurPosX = transform.position.x;
         objCurPosY = transform.position.y;
 
@@ -58,7 +57,7 @@ public class MenuBG : MonoBehaviour
                     bgFlyForward = true;
                 }
             }
-            else if (bgFlyForward == f)
+            else if (bgFlyForward == true)
             {
                 if (objCurPosX < objEndPosX)
                 {
@@ -85,7 +84,7 @@ public class MenuBG : MonoBehaviour
                     bgFlyForward = true;
                 }
             }
-            else if (bgFlyForward == f)
+            else if (bgFlyForward == true)
             {
                 if (objCurPosY < objEndPosY)
                 {
