@@ -69,7 +69,6 @@ public class LevelLogic : MonoBehaviour
     private float scrWidth;
     private float scrHeight;
     private GameObject mapBackground;
-    private static Dictionary<string, int> nd;
 
     void Awake()
     {
