@@ -47,7 +47,7 @@ public class AchieveMenu : MonoBehaviour {
 	private void FindUnlockedAchieves(){
 		// Reads 35 flags stored as "achievement_1" to "achievement_35"; bool.Parse throws if a key
 		// holds anything but a true or false string.
-		for (int i = 0; i < 35; i++){
+		for (int i = 0; i < Achievements.TOTAL_ACHIEVES; i++){
 			LevelLogic.unlockedAchieves[i] = bool.Parse(PlayerPrefs.GetString("achievement_" + (i + 1)));
 		}
 		if (MainMenu.IN_MENU == true){		

@@ -23,7 +23,7 @@ public class Achievements : MonoBehaviour
 	/// Label scale style for each achievement in the same order as achievementsArray. 1, 2 and 3
 	/// pick textStyleOne, Two and Three in ShowAchievement.
 	/// </summary>
-	private static int[] achievePos = { 1, 1, 1, 1, 1, 1, 3, 1, 2, 3, 2, 3, 1, 3, 3, 1, 3, 2, 3, 3, 3, 3, 3, 3, 3, 3, 3, 3, 1, 1, 1, 1, 1, 1, 3 };
+	private static int[] achieveTextStyles = { 1, 1, 1, 1, 1, 1, 3, 1, 2, 3, 2, 3, 1, 3, 3, 1, 3, 2, 3, 3, 3, 3, 3, 3, 3, 3, 3, 3, 1, 1, 1, 1, 1, 1, 3 };
 
 	private int achieveToShow = 0;
 
@@ -98,7 +98,7 @@ public class Achievements : MonoBehaviour
 		achieveTextObj = transform.Find("_lbl_achieve");
 		achieveTextLabel = achieveTextObj.GetComponent<UILabel>();
 		hideHint = transform.parent.Find("Panel INFO"); 
-		inGameGui = transform.parent.GetComponent<InGameGUI>() as InGameGUI;
+		inGameGui = transform.parent.GetComponent<InGameGUI>();
 
 		TOTAL_SHIP_CRASHED = PlayerPrefs.GetInt("total_ship_crashed"); 
 		TOTAL_POINTS_GAINED = PlayerPrefs.GetFloat("total_points_gained"); 
@@ -551,7 +551,7 @@ public class Achievements : MonoBehaviour
 
 		achieveToShow = _achieveToShow;
 		// The id is 1-based, hence the -1. Ids outside 1..35 would throw IndexOutOfRange.
-		StartCoroutine(ShowAchievement(achievePos[achieveToShow-1], achievementsArray[achieveToShow-1]));
+		StartCoroutine(ShowAchievement(achieveTextStyles[achieveToShow-1], achievementsArray[achieveToShow-1]));
 		
 	}
 

@@ -59,7 +59,7 @@ public class LevelLogic : MonoBehaviour
     /// <summary>
     /// Holds one flag for each of 35 achievements, all starting false.
     /// </summary>
-    public static List<bool> unlockedAchieves = new List<bool>(new bool[35]);
+    public static List<bool> unlockedAchieves = new List<bool>(new bool[Achievements.TOTAL_ACHIEVES]);
 
     public bool hideSensors;
     public bool hideBetaSig;
