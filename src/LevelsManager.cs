@@ -10,7 +10,7 @@ public class LevelsManager : MonoBehaviour {
     /// Maps pool index to the level number used in the save key; levels must not hold more than 21
     /// entries or this indexing throws.
     /// </summary>
-    int[] levelsCount = new int[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 17, 18, 19, 20, 21 };
+    int[] levelNumbers = new int[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 17, 18, 19, 20, 21 };
     public List<UISprite> sprites = new List<UISprite>();
     int levelNumber = 1;
 
@@ -40,7 +40,7 @@ public class LevelsManager : MonoBehaviour {
     {
         for (int i = 0; i < levels.Count; i++)
         {
-            if (PlayerPrefs.GetFloat("total_points_in_lvl_" + levelsCount[i]) > 0f)
+            if (PlayerPrefs.GetFloat("total_points_in_lvl_" + levelNumbers[i]) > 0f)
                 levels[i].active = true;
         }
     }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class MapBGscaler : MonoBehaviour {
 
-	private MeshRenderer bgMatherial;
+	private MeshRenderer bgRenderer;
 	private int tilingSize;
 
 	void Awake () {
@@ -12,7 +12,7 @@ public class MapBGscaler : MonoBehaviour {
 
 	private void BGScale () {
 		
-		bgMatherial = gameObject.GetComponent<MeshRenderer>();
+		bgRenderer = gameObject.GetComponent<MeshRenderer>();
 
 
 		switch (Application.loadedLevel) {
@@ -37,11 +37,11 @@ public class MapBGscaler : MonoBehaviour {
 		}
 
 		if (Application.loadedLevel == 8) {
-			bgMatherial.material.mainTextureScale = new Vector2 (tilingSize * 3, tilingSize);
+			bgRenderer.material.mainTextureScale = new Vector2 (tilingSize * 3, tilingSize);
 		} else if (Application.loadedLevel == 10 || Application.loadedLevel == 11 || Application.loadedLevel == 14 || Application.loadedLevel == 21) {
-			bgMatherial.material.mainTextureScale = new Vector2 (tilingSize * 2, tilingSize);
+			bgRenderer.material.mainTextureScale = new Vector2 (tilingSize * 2, tilingSize);
 		} else {
-			bgMatherial.material.mainTextureScale = new Vector2 (tilingSize, tilingSize);
+			bgRenderer.material.mainTextureScale = new Vector2 (tilingSize, tilingSize);
 	}
 		
 }

@@ -17,7 +17,7 @@ public class RepositionGUIbtns : MonoBehaviour
 	private Transform btn_menu;
 	private Transform btn_music;
 	private Transform btn_restart;
-	private Transform btn_sound;
+	private Transform btn_shop;
 	
 	private Transform sbtn_engine;
 	private Transform sbtn_stab;
@@ -56,9 +56,8 @@ public class RepositionGUIbtns : MonoBehaviour
 			leftObjects.Add(btn_menu);
 			btn_music = transform.Find("btn_music");
 			leftObjects.Add(btn_music);
-			// The btn_sound field holds the btn_shop object.
-			btn_sound = transform.Find("btn_shop");
-			leftObjects.Add(btn_sound);
+			btn_shop = transform.Find("btn_shop");
+			leftObjects.Add(btn_shop);
 			btn_restart = transform.Find("btn_restart");
 			leftObjects.Add(btn_restart);
 			
