@@ -739,7 +739,7 @@ public class InGameGUI : MonoBehaviour
         }
 	}
 	
-	public System.Collections.IEnumerator TutorialWait(float _timeToWait)
+	public IEnumerator TutorialWait(float _timeToWait)
 	{
 		if (isTutorial) yield break;
 		isTutorial = true;
@@ -748,7 +748,7 @@ public class InGameGUI : MonoBehaviour
 		isTutorial = false;
 	}
 	
-	public System.Collections.IEnumerator TutorialPoof(int _timeToWait)
+	public IEnumerator TutorialPoof(int _timeToWait)
 	{
 		if (isTutorial) yield break;
 		isTutorial = true;
@@ -908,7 +908,7 @@ public class InGameGUI : MonoBehaviour
 		            gp15["TheFPS"] = simpleProfiler.fpsBench;
 					gp15["Platform"] = Application.platform.ToString();
 					gp15["Device"] = SystemInfo.deviceModel;
-					gp15["Medal"] = _lbl_medal.text.ToString();
+					gp15["Medal"] = _lbl_medal.text;
 					gp15["TimeZone"] = UtcOffsetString;
 					gp15["Bloom"] = VisualEffects.EFFECTS_BLOOM;
 					gp15["GoldenShip"] = InGameShop.GOLDEN_SHIP;
@@ -923,14 +923,12 @@ public class InGameGUI : MonoBehaviour
 						if (ParseUser.CurrentUser != null) 
 						{
 							string parseRegex = Regex.Match(ParseUser.CurrentUser.Email, @"\d+").Value;
-							string tempConvert = Convert.ToInt64(parseRegex).ToString();
-							totalScores = double.Parse(tempConvert);
+							totalScores = Convert.ToInt64(parseRegex);
 							totalScores += Convert.ToInt64(totalPoints);
 							ParseUser.CurrentUser.Email = totalScores.ToString() + "@scores.example";
 							ParseUser.CurrentUser.SaveAsync();
 							
-							long tmpToLong = long.Parse(totalScores.ToString());
-							ReportTotalScore(tmpToLong);
+							ReportTotalScore((long)totalScores);
 						} else 
 						{
 							ParseUser.LogInAsync(NGooglePlayServices.UserID(), "USER_PASSWORD_PLACEHOLDER").ContinueWith(t => 
@@ -944,20 +942,17 @@ public class InGameGUI : MonoBehaviour
 								Email = Convert.ToInt64(totalPoints).ToString() + "@scores.example"
 						      };
 						      user.SignUpAsync();
-							  long tmpToLong = long.Parse(Convert.ToInt64(totalPoints).ToString());
-							  ReportTotalScore(tmpToLong);
+							  ReportTotalScore(Convert.ToInt64(totalPoints));
 						     } else 
 							 {
 						      ParseUser user = t.Result;
 						      
 						      string parseRegex = Regex.Match(user.Email, @"\d+").Value;
-							  string tempConvert = Convert.ToInt64(parseRegex).ToString();
-							  totalScores = double.Parse(tempConvert);
+							  totalScores = Convert.ToInt64(parseRegex);
 							  totalScores += Convert.ToInt64(totalPoints);
 							  user.Email = totalScores.ToString() + "@scores.example";
 							  user.SaveAsync();
-							  long tmpToLong = long.Parse(totalScores.ToString());
-							  ReportTotalScore(tmpToLong);
+							  ReportTotalScore((long)totalScores);
 						     }
 						    });
 					    }
@@ -982,7 +977,7 @@ public class InGameGUI : MonoBehaviour
 		            as15["TheFPS"] = simpleProfiler.fpsBench;
 					as15["Platform"] = Application.platform.ToString();
 					as15["Device"] = SystemInfo.deviceModel;
-					as15["Medal"] = _lbl_medal.text.ToString();
+					as15["Medal"] = _lbl_medal.text;
 					as15["TimeZone"] = UtcOffsetString;
 					as15["Bloom"] = VisualEffects.EFFECTS_BLOOM;
 					as15["GoldenShip"] = InGameShop.GOLDEN_SHIP;
@@ -997,14 +992,12 @@ public class InGameGUI : MonoBehaviour
 						if (ParseUser.CurrentUser != null) 
 						{
 							string parseRegex = Regex.Match(ParseUser.CurrentUser.Email, @"\d+").Value;
-							string tempConvert = Convert.ToInt64(parseRegex).ToString();
-							totalScores = double.Parse(tempConvert);
+							totalScores = Convert.ToInt64(parseRegex);
 							totalScores += Convert.ToInt64(totalPoints);
 							ParseUser.CurrentUser.Email = totalScores.ToString() + "@scores.example";
 							ParseUser.CurrentUser.SaveAsync();
 							
-							long tmpToLong = long.Parse(totalScores.ToString());
-							ReportTotalScore(tmpToLong);
+							ReportTotalScore((long)totalScores);
 						} else 
 						{
 							ParseUser.LogInAsync(NGooglePlayServices.UserID(), "USER_PASSWORD_PLACEHOLDER").ContinueWith(t => 
@@ -1018,20 +1011,17 @@ public class InGameGUI : MonoBehaviour
 								Email = Convert.ToInt64(totalPoints).ToString() + "@scores.example"
 						      };
 						      user.SignUpAsync();
-							  long tmpToLong = long.Parse(Convert.ToInt64(totalPoints).ToString());
-							  ReportTotalScore(tmpToLong);
+							  ReportTotalScore(Convert.ToInt64(totalPoints));
 						     } else 
 							 {
 						      ParseUser user = t.Result;
 						      
 						      string parseRegex = Regex.Match(user.Email, @"\d+").Value;
-							  string tempConvert = Convert.ToInt64(parseRegex).ToString();
-							  totalScores = double.Parse(tempConvert);
+							  totalScores = Convert.ToInt64(parseRegex);
 							  totalScores += Convert.ToInt64(totalPoints);
 							  user.Email = totalScores.ToString() + "@scores.example";
 							  user.SaveAsync();
-							  long tmpToLong = long.Parse(totalScores.ToString());
-							  ReportTotalScore(tmpToLong);
+							  ReportTotalScore((long)totalScores);
 						     }
 						    });
 					    }
