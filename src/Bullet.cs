@@ -68,8 +68,7 @@ public class Bullet : MonoBehaviour
     
     private void AutoMove()
     {
-        Vector3 temp = speed * Time.deltaTime * transform.up;
-        transform.Translate(temp);   
+        transform.Translate(speed * Time.deltaTime * transform.up);   
     }
     
     void OnCollisionEnter(Collision collision)

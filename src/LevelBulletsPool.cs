@@ -36,7 +36,7 @@ public class LevelBulletsPool : MonoBehaviour {
             {
                 for (int i = 0; i < totalBullets; i++)
                 {
-                    GameObject bullet = Instantiate((Resources.Load("Prefabs/z_Bullet")) as GameObject, new Vector3(transform.position.x, transform.position.y, transform.position.z), transform.rotation) as GameObject;
+                    GameObject bullet = Instantiate(Resources.Load("Prefabs/z_Bullet"), new Vector3(transform.position.x, transform.position.y, transform.position.z), transform.rotation) as GameObject;
                     // Bullets start inactive under this object until a cannon takes one.
                     bullet.SetActiveRecursively(false);
                     bullet.transform.parent = transform;

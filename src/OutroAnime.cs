@@ -34,8 +34,8 @@ public class OutroAnime : MonoBehaviour {
 		MainMenu.IN_MENU = true;
 		animationObjects[0].gameObject.active = false;
 		engineParticles.gameObject.active = false;
-		foreach (UIPanelAlpha alphan in balloonAlphas)
-			alphan.alpha = 0f;
+		foreach (UIPanelAlpha alpha in balloonAlphas)
+			alpha.alpha = 0f;
 		NParseEvent.OnMovie("Outro_Start");
 		StartCoroutine(ShowSkipButton());
 		// The three coroutines run in parallel; only ShowPlayerAndStartSpeech advances the story,
@@ -336,9 +336,7 @@ public class OutroAnime : MonoBehaviour {
 	/// </summary>
 	private IEnumerator BalloonSmoothShow(int _balloonNumberToShow, float _timeToShow){
 		BALLOONS[_balloonNumberToShow].GetComponent<Renderer>().material.SetAlpha(0f);
-		Color tmp  = BALLOONS[_balloonNumberToShow].GetComponent<Renderer>().material.color;
-		
-		float curAlpha = tmp.a;
+		float curAlpha = BALLOONS[_balloonNumberToShow].GetComponent<Renderer>().material.color.a;
 		while (BALLOONS[_balloonNumberToShow].GetComponent<Renderer>().material.color.a < 1f){
 			BALLOONS[_balloonNumberToShow].transform.gameObject.active = true;
 			BALLOONS[_balloonNumberToShow].GetComponent<Renderer>().material.SetAlpha(curAlpha += 0.1f);
